@@ -396,7 +396,7 @@ namespace RalvaLix
                                 break;
 
                             case "P":       // ProdID
-                                Resp = "ProductID: " + ff.ProdIDNum;
+                                Resp = "ProductID: " + ff.ProdIDNum + "\r\n";
                                 break;
 
                             case "A":       // Product list

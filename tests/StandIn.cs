@@ -1,0 +1,67 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Minotro.Tests
+{
+    /// <summary>
+    /// Runs the device stand-in of stubs/device in a fresh folder, serving the given units
+    /// (PORT:PRODUCT:SERIAL:FIRMWARE), and runs the project's programs there as their users do.
+    /// </summary>
+    public sealed class StandIn : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "minotro-" + Guid.NewGuid().ToString("N"));
+        private readonly Process device;
+
+        public static readonly string Repo = FindRepo();
+
+        public StandIn(params string[] units)
+        {
+            Directory.CreateDirectory(Folder);
+            device = Start("python3", "\"" + Path.Combine(Repo, "stubs", "device", "device.py") + "\" " + string.Join(" ", units));
+            device.StandardOutput.ReadLine();
+        }
+
+        private static string FindRepo()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!dir.GetFiles("Minotro.slnx").Any()) dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        public Process Start(string program, string arguments)
+        {
+            var info = new ProcessStartInfo(program, arguments)
+            {
+                WorkingDirectory = Folder,
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            info.EnvironmentVariables["LD_PRELOAD"] = Path.Combine(Repo, "stubs", "device", "libmodemlines.so");
+            return Process.Start(info);
+        }
+
+        /// <summary>Runs ffCommand here and returns its exit code and what it printed.</summary>
+        public (int Code, string Output) FfCommand(string arguments)
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ffCommand.exe");
+            using (var run = Start("mono", "\"" + exe + "\" " + arguments))
+            {
+                string output = run.StandardOutput.ReadToEnd();
+                run.WaitForExit();
+                return (run.ExitCode, output);
+            }
+        }
+
+        public void Dispose()
+        {
+            device.Kill();
+            device.WaitForExit();
+            Directory.Delete(Folder, true);
+        }
+    }
+}
