@@ -95,13 +95,11 @@ namespace Minotro.Tests
         [Fact]
         public void ScanSkipsPortsThatDoNotOpenOrDoNotAnswer()
         {
-            using (var units = new StandIn("COM3:99:111:203", "COM4:20:222:201"))
+            using (var units = new StandIn("COM3:99:111:203", "COM4:20:222:201").Entered())
             using (var silent = units.Start("python3", "-c \"import os,time; m,s=os.openpty(); os.symlink(os.ttyname(s),'COM7'); print(1, flush=True); time.sleep(60)\""))
             {
                 silent.StandardOutput.ReadLine();
-                File.WriteAllText(Path.Combine(units.Folder, "COM5"), "not a port");
-                string before = Directory.GetCurrentDirectory();
-                Directory.SetCurrentDirectory(units.Folder);
+                File.WriteAllText("COM5", "not a port");
                 try
                 {
                     var found = Ports.GetDevices();
@@ -114,7 +112,6 @@ namespace Minotro.Tests
                 finally
                 {
                     Ports.DefaultToXL2Mode = false;
-                    Directory.SetCurrentDirectory(before);
                     silent.Kill();
                 }
             }

@@ -57,8 +57,16 @@ namespace Minotro.Tests
             }
         }
 
+        /// <summary>Makes the stand-in's folder the current one, where the ports are opened by name.</summary>
+        public StandIn Entered()
+        {
+            Directory.SetCurrentDirectory(Folder);
+            return this;
+        }
+
         public void Dispose()
         {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
             device.Kill();
             device.WaitForExit();
             Directory.Delete(Folder, true);
