@@ -63,7 +63,6 @@ namespace RalvaLix
             try
             {
                 COMPortName = ((AscomDriver)Minotro).Action("COMPort", string.Empty);
-                Text = Text + " for Minotro on port: " + COMPortName;
 
                 try
                 {

@@ -15,7 +15,7 @@ namespace RalvaLix
     {
         // variables
         internal CoverCalibrator Minotro;
-        private string p_ProgID = "ASCOM.JalrobexMinotro.CoverCalibrator";
+        private string p_ProgID = "ASCOM.JalrobexAlnitak.CoverCalibrator";
         private bool LastState = false;
         private bool BrightnessChanged;
 
