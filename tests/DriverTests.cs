@@ -11,6 +11,7 @@ using ASCOM.Alnitak;
 using ASCOM.Alnitak.Drivers;
 using ASCOM.DeviceInterface;
 using Xunit;
+using static Minotro.Tests.StandIn;
 
 namespace Minotro.Tests
 {
@@ -25,19 +26,6 @@ namespace Minotro.Tests
             var driver = (ICoverCalibratorV1)Marshal.GetObjectForIUnknown(pointer);
             Marshal.Release(pointer);
             return driver;
-        }
-
-        /// <summary>Chooses the stand-in unit on the port for the instance, as the setup dialog does.</summary>
-        private static void Choose(int instanceID, string port)
-        {
-            SharedResources.DisconnectAllClients(instanceID);
-            SharedResources.GetDriver(instanceID).ChangeConnection(Ports.GetDevices().Single(d => d.ComPort == port));
-        }
-
-        private static void Await(Func<bool> done)
-        {
-            for (int i = 0; i < 50 && !done(); i++) Thread.Sleep(100);
-            Assert.True(done());
         }
 
         [Fact]
@@ -150,8 +138,6 @@ namespace Minotro.Tests
             Assert.Contains("setup dialog", Assert.Throws<NotConnectedException>(() => driver.Connected = true).Message);
             Assert.Throws<NotConnectedException>(() => driver.CoverState);
         }
-
-        private static T Find<T>(Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         [Fact]
         public void SetupDialogConnectsTheChosenUnitAndKeepsIt()

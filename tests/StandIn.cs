@@ -2,6 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using AlnitakLibrary.Management;
+using ASCOM.Alnitak;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -26,7 +30,7 @@ namespace Minotro.Tests
             device.StandardOutput.ReadLine();
         }
 
-        private static string FindRepo()
+        internal static string FindRepo()
         {
             var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!dir.GetFiles("Minotro.slnx").Any()) dir = dir.Parent;
@@ -56,6 +60,26 @@ namespace Minotro.Tests
                 return (run.ExitCode, output);
             }
         }
+
+        /// <summary>Chooses the stand-in unit on the port for the instance, as the setup dialog does.</summary>
+        public static void Choose(int instanceID, string port)
+        {
+            SharedResources.DisconnectAllClients(instanceID);
+            SharedResources.GetDriver(instanceID).ChangeConnection(Ports.GetDevices().Single(d => d.ComPort == port));
+        }
+
+        /// <summary>Waits up to five seconds for the condition, letting the windows handle their events.</summary>
+        public static void Await(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.True(done());
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
         /// <summary>Makes the stand-in's folder the current one, where the ports are opened by name.</summary>
         public StandIn Entered()
