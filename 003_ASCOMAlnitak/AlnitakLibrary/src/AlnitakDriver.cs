@@ -21,6 +21,9 @@ namespace AlnitakLibrary
         public AlnitakDriver(string progID)
         {
             this.progID = progID;
+            SavedComPort = profile.GetValue(progID, "COM Port", "", "");
+            SerialNumber = profile.GetValue(progID, "Serial Number", "", "");
+            DriverType = (Drivers)Enum.Parse(typeof(Drivers), profile.GetValue(progID, "Driver Type", "", nameof(Drivers.FlipFlat)));
         }
 
         public string Description => "Alnitak cover/calibrator";
@@ -49,13 +52,14 @@ namespace AlnitakLibrary
             "COMPort", "ForceDisconnect", "SerialNumber", "FirmwareVersion"
         };
 
-        public string SavedComPort => profile.GetValue(progID, "COM Port", "", "");
+        // The unit chosen in the setup dialog, read from the profile once and kept there by ChangeConnection.
+        public string SavedComPort { get; private set; }
 
         public bool COMPortSaved => SavedComPort != "";
 
-        public string SerialNumber => profile.GetValue(progID, "Serial Number", "", "");
+        public string SerialNumber { get; private set; }
 
-        public Drivers DriverType => (Drivers)Enum.Parse(typeof(Drivers), profile.GetValue(progID, "Driver Type", "", nameof(Drivers.FlipFlat)));
+        public Drivers DriverType { get; private set; }
 
         public string DeviceName => DeviceInfo.NameOf(DriverType);
 
@@ -65,6 +69,9 @@ namespace AlnitakLibrary
             profile.WriteValue(progID, "COM Port", device.ComPort);
             profile.WriteValue(progID, "Serial Number", device.SerialNumber);
             profile.WriteValue(progID, "Driver Type", device.DriverType.ToString());
+            SavedComPort = device.ComPort;
+            SerialNumber = device.SerialNumber;
+            DriverType = device.DriverType;
         }
 
         /// <summary>Opens the link to the saved unit, pinging it and reading its firmware version.</summary>
