@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using ASCOM.DeviceInterface;
 using ASCOM.DriverAccess;
@@ -138,19 +139,74 @@ namespace Minotro.Tests
         }
 
         [Fact]
+        public void FirmwareAssistantStopsAnAutoDownloadThatCannotGoOn()
+        {
+            using (var units = new StandIn("COM3:99:111:203", "COM4:99:222:204").Entered())
+            using (var server = units.Start("python3", "-u -m http.server 8765 --bind 127.0.0.1 --directory \"" + Path.Combine(Repo, "stubs", "update-server") + "\""))
+            using (var modals = new Modals { Reply = "No" })
+            {
+                server.StandardOutput.ReadLine();
+                File.WriteAllText("releases.txt", "MinotroFirmware,2.0.9,http://127.0.0.1:8765/Minotro%20V2.0.9.hex\n");
+                try
+                {
+                    foreach (var (port, list, refusal) in new[] {
+                        ("COM4", "http://127.0.0.1:8765/releases.txt", "already the latest version"),
+                        ("COM3", new Uri(Path.Combine(units.Folder, "releases.txt")).ToString(), "could not be found on the web server") })
+                    {
+                        Choose(0, port);
+                        Settings.Default.UpdateServerUrl = list;
+                        var assistant = new Firmware_Upgrade_Assistant(new CoverCalibrator(ProgID));
+                        assistant.Show();
+                        Find<Button>(assistant, "AutoDownloadBtn").PerformClick();
+                        Thread.Sleep(1000);
+                        Application.DoEvents();
+                        Assert.Contains(refusal, modals.Seen[modals.Seen.Count - 1]);
+                        Assert.True(assistant.IsDisposed);
+                        Assert.Empty(Directory.GetFiles(TempFolder));
+                    }
+
+                    Settings.Default.UpdateServerUrl = "http://127.0.0.1:8765/releases.txt";
+                    Directory.CreateDirectory(Path.Combine(TempFolder, "Minotro V2.0.4.hex"));
+                    using (var assistant = new Firmware_Upgrade_Assistant(new CoverCalibrator(ProgID)))
+                    {
+                        assistant.Show();
+                        Find<Button>(assistant, "AutoDownloadBtn").PerformClick();
+                        Await(() => Find<Label>(assistant, "DownloadingLBL").Text == "Download Failed!");
+                        Assert.StartsWith("Firmware Auto-Download Error: ", modals.Seen[modals.Seen.Count - 1]);
+                        Assert.False(Find<Button>(assistant, "UploadNowBtn").Enabled);
+                    }
+                }
+                finally
+                {
+                    Settings.Default.Reload();
+                    server.Kill();
+                    Directory.Delete(TempFolder, true);
+                }
+            }
+        }
+
+        [Fact]
         public void FirmwareAssistantChecksTheChosenFileNameAndVersion()
         {
             using (var units = new StandIn("COM3:99:111:203").Entered())
             using (var modals = new Modals())
             {
                 Choose(0, "COM3");
-                foreach (string name in new[] { "firmware.hex", "Minotro V2.0.3.hex", "Minotro V2.0.4.hex" })
+                foreach (string name in new[] { "firmware.hex", "Minotro V2.0.3.hex" })
                     File.WriteAllText(name, ":00000001FF\n");
+                File.WriteAllText("Minotro V2.0.4.hex", ":00000001FE\n");
+                Directory.CreateDirectory("Resources");
+                File.Copy(Path.Combine(Repo, "stubs", "Colt", "bin", "Debug", "net48", "Colt.exe"), Path.Combine("Resources", "Colt.exe"));
                 Settings.Default.DefaultHexDir = units.Folder;
                 var assistant = new Firmware_Upgrade_Assistant(new CoverCalibrator(ProgID));
                 assistant.Show();
                 TextBox path = Find<TextBox>(assistant, "HexFilePathTB");
                 Button browse = Find<Button>(assistant, "BrowseBtn");
+
+                Handle(assistant, "UploadNowBtn_Click", null, EventArgs.Empty);
+                var closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                Handle(assistant, "Firmware_Upgrade_Assistant_FormClosing", assistant, closing);
+                Assert.Equal(("You must select the path to the desired Hex file in order to perform upload.", false), (modals.Seen[modals.Seen.Count - 1], closing.Cancel));
 
                 modals.File = Path.Combine(units.Folder, "firmware.hex");
                 modals.Reply = "No";
@@ -168,6 +224,11 @@ namespace Minotro.Tests
                 browse.PerformClick();
                 Assert.Equal((warnings, modals.File, units.Folder), (modals.Seen.Count, path.Text, Settings.Default.DefaultHexDir));
                 Assert.True(Find<Button>(assistant, "UploadNowBtn").Enabled);
+
+                Find<Button>(assistant, "UploadNowBtn").PerformClick();
+                Assert.Equal("Failed to Program", modals.Seen[modals.Seen.Count - 1]);
+                Assert.EndsWith("Record 1 has the wrong checksum." + Environment.NewLine + "Failed to Program", Find<TextBox>(assistant, "txtInfo").Text);
+                Directory.Delete(TempFolder, true);
                 assistant.Close();
             }
         }

@@ -186,6 +186,7 @@ namespace RalvaLix
                         "Warning", MessageBoxButtons.YesNo) == DialogResult.No)
                     {
                         Close();
+                        return;
                     }
                 }
             }
@@ -212,15 +213,16 @@ namespace RalvaLix
                         WebRequest request = WebRequest.Create(hexFileSourcePath);
                         request.Method = "HEAD";
                         request.Credentials = CredentialCache.DefaultCredentials;
-                        HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                        if (response.StatusCode != HttpStatusCode.OK)
-                            throw new FormatException();
+                        using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                            if (response.StatusCode != HttpStatusCode.OK)
+                                throw new FormatException();
                     }
                     catch (Exception ex)
                     {
                         EventLogger.LogMessage(ex);
                         MessageBox.Show("The auto-download file could not be found on the web server. Please contact Jalrobex technical support for the most recent hex file.", "Download Not Found");
                         Close();
+                        return;
                     }
 
                     CloudFile.DownloadFileCompleted += WebClient_DownloadFileCompleted;
@@ -250,6 +252,13 @@ namespace RalvaLix
 
         private void WebClient_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                fileIsDownloading = false;
+                DownloadingLBL.Text = "Download Failed!";
+                MessageBox.Show("Firmware Auto-Download Error: " + e.Error?.Message);
+                return;
+            }
             HexFilePathTB.Text = "(temporary location)/" + hexFileName;
 
             HexFilePathTB.Font = new System.Drawing.Font(Font, System.Drawing.FontStyle.Italic);
@@ -264,7 +273,6 @@ namespace RalvaLix
 
         private void UploadNowBtn_Click(object sender, EventArgs e)
         {
-            uploadInProgress = true;
             txtInfo.Text = string.Empty;
             if (HexFilePathTB.Text.Length == 0)
             {
@@ -274,6 +282,7 @@ namespace RalvaLix
             }
 
             uploadSuccess = false;
+            uploadInProgress = true;
 
             try
             {
@@ -332,7 +341,7 @@ namespace RalvaLix
             if (!Directory.Exists(defaultStartPath))
                 defaultStartPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
            
-            OpenFileDialog HexFileDialog = new OpenFileDialog
+            using OpenFileDialog HexFileDialog = new OpenFileDialog
             {
                 Title = "Select a Hex File for Upload",
                 Filter = "Hex File|*.hex",
@@ -514,9 +523,11 @@ namespace RalvaLix
             }
 
             p.WaitForExit(30000);
-            if (p.HasExited == false) //didn't exit normally so kill process.
+            bool timedOut = p.HasExited == false;
+            if (timedOut || p.ExitCode != 0) //didn't exit normally or failed, so kill a process that still runs.
             {
-                p.Kill();
+                if (timedOut)
+                    p.Kill();
                 try //Try to read errors.
                 {
                     var outputLines = File.ReadAllLines(Path.Combine(TempFolder, "cerr"));
@@ -529,7 +540,7 @@ namespace RalvaLix
                     }
                 }
                 catch { }
-                txtInfo.Text += Environment.NewLine + "Failed to Program, Timed Out";
+                txtInfo.Text += Environment.NewLine + (timedOut ? "Failed to Program, Timed Out" : "Failed to Program");
                 MessageBox.Show("Failed to Program");
                 return;
             }
