@@ -460,10 +460,9 @@ namespace RalvaLix
                         sb3.Append(Resp);
                         Resp = String.Empty;
                         // Polls up to 30 times at SleepTime (500 ms), about 15 seconds. The
-                        // counter only stays non-zero when the loop left because the cover
-                        // reported closed; if the cover closes on the last poll, the counter still
-                        // reaches 0 and a timeout is reported.
-                        for (cobuftime = 30; !ff.IsCoverClosed && cobuftime != 0; cobuftime--)
+                        // counter is checked before each poll, so it only stays non-zero when the
+                        // loop left because the cover reported closed.
+                        for (cobuftime = 30; cobuftime != 0 && !ff.IsCoverClosed; cobuftime--)
                         {
                             System.Threading.Thread.Sleep(SleepTime);
                         }
@@ -488,7 +487,7 @@ namespace RalvaLix
                             Console.Write(Resp);
                         sb3.Append(Resp);
                         Resp = String.Empty;
-                        for (cobuftime = 30; !ff.IsCoverOpen && cobuftime != 0; cobuftime--)
+                        for (cobuftime = 30; cobuftime != 0 && !ff.IsCoverOpen; cobuftime--)
                         {
                             System.Threading.Thread.Sleep(SleepTime);
                         }
@@ -535,7 +534,7 @@ namespace RalvaLix
                                     Console.Write(Resp);
                                 sb3.Append(Resp);
                                 Resp = String.Empty;
-                                for (cobuftime = 30; !ff.IsCoverClosed && cobuftime != 0; cobuftime--)
+                                for (cobuftime = 30; cobuftime != 0 && !ff.IsCoverClosed; cobuftime--)
                                 {
                                     System.Threading.Thread.Sleep(SleepTime);
                                 }
@@ -560,7 +559,7 @@ namespace RalvaLix
 
                         // The lamp gets only 6 polls at 500 ms, about 3 seconds, compared with
                         // about 15 seconds for the cover.
-                        for (cobuftime = 6; !ff.IsLightOn && cobuftime != 0; cobuftime--)
+                        for (cobuftime = 6; cobuftime != 0 && !ff.IsLightOn; cobuftime--)
                         {
                             System.Threading.Thread.Sleep(SleepTime);
                         }
@@ -587,7 +586,7 @@ namespace RalvaLix
                         Resp = String.Empty;
                         // TurnLightOff was already sent when D was read, so this loop only waits
                         // for IsLightOn to turn false.
-                        for (cobuftime = 6; ff.IsLightOn && cobuftime != 0; cobuftime--)
+                        for (cobuftime = 6; cobuftime != 0 && ff.IsLightOn; cobuftime--)
                         {
                             System.Threading.Thread.Sleep(SleepTime);
                         }
