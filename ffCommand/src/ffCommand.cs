@@ -12,7 +12,7 @@ namespace RalvaLix
             bool IsFlat = false;
             bool IsFlip = false;
 
-            int cobuftime = 30;
+            int countdown = 30;
             // Command structure for ffCommand
             // AACmd <ComPort #> <variable number of command letters and values> Return Code
 
@@ -24,7 +24,7 @@ namespace RalvaLix
             {
                 Console.WriteLine("WARNING No COM port\r\n specified or incorrect format.\r\n");
                 // delay for 3 seconds
-                for (; cobuftime != 0; cobuftime--)
+                for (; countdown != 0; countdown--)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
@@ -34,29 +34,29 @@ namespace RalvaLix
 
             FlipFlatLib ff = new FlipFlatLib();
             String Resp = String.Empty;
-            // sb is printed to the console, and sb3 gathers everything that is appended to the log
-            // file. sb2 is printed only in silent mode.
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            System.Text.StringBuilder sb2 = new System.Text.StringBuilder();
-            System.Text.StringBuilder sb3 = new System.Text.StringBuilder();
+            // consoleText is printed to the console, and logText gathers everything that is appended
+            // to the log file. silentText is printed only in silent mode.
+            System.Text.StringBuilder consoleText = new System.Text.StringBuilder();
+            System.Text.StringBuilder silentText = new System.Text.StringBuilder();
+            System.Text.StringBuilder logText = new System.Text.StringBuilder();
 
             String Fail = "WARNING Could not \r\nconnect to Minotro Product.\r\n";
 
             int SleepTime = 500;
 
             Resp = "\r\nMinotro Astro Flip-Flat/Flat-Man Controller\r\n";
-            sb.Append(Resp);
-            sb3.Append(Resp);
+            consoleText.Append(Resp);
+            logText.Append(Resp);
             Resp = String.Empty;
 
             DateTime dt = DateTime.Now;
             Resp = dt.ToString() + "\r\n";
-            sb.Append(Resp);
-            sb3.Append(Resp);
+            consoleText.Append(Resp);
+            logText.Append(Resp);
             Resp = String.Empty;
 
             String cmdstr = String.Empty;
-            String inpt = String.Empty;
+            String portNumber = String.Empty;
             int incnt = 0;
             int retry = 0;
 
@@ -66,7 +66,7 @@ namespace RalvaLix
 
             if (success)
             {
-                inpt = args[0];
+                portNumber = args[0];
             }
             else
             {
@@ -103,7 +103,7 @@ namespace RalvaLix
                     System.Console.WriteLine(Resp);
 
                     // delay for 3 seconds
-                    for (cobuftime = 30; cobuftime != 0; cobuftime--)
+                    for (countdown = 30; countdown != 0; countdown--)
                     {
                         System.Threading.Thread.Sleep(100);
                     }
@@ -114,7 +114,7 @@ namespace RalvaLix
                 Console.WriteLine(Resp);
 
                 // delay for 3 seconds
-                for (cobuftime = 30; cobuftime != 0; cobuftime--)
+                for (countdown = 30; countdown != 0; countdown--)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
@@ -122,13 +122,13 @@ namespace RalvaLix
                 return (-1);
             }
 
-            sb.Append(Resp);
-            sb3.Append(Resp);
+            consoleText.Append(Resp);
+            logText.Append(Resp);
             Resp = String.Empty;
 
-            Resp = "COMPORT:" + inpt + "\r\n";
-            sb.Append(Resp);
-            sb3.Append(Resp);
+            Resp = "COMPORT:" + portNumber + "\r\n";
+            consoleText.Append(Resp);
+            logText.Append(Resp);
             Resp = String.Empty;
 
             try
@@ -142,7 +142,7 @@ namespace RalvaLix
 
             // The port match is an exact string comparison, so "03" becomes "COM03" and does not
             // match "COM3".
-            String CPort = "COM" + inpt;
+            String CPort = "COM" + portNumber;
             bool gotCom = false;
 
             if (ff.AaDevices != null)
@@ -167,7 +167,7 @@ namespace RalvaLix
                 System.Console.WriteLine(Resp);
 
                 // delay for 3 seconds
-                for (cobuftime = 30; cobuftime != 0; cobuftime--)
+                for (countdown = 30; countdown != 0; countdown--)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
@@ -180,7 +180,7 @@ namespace RalvaLix
                 Console.WriteLine(Resp);
 
                 // delay for 3 seconds
-                for (cobuftime = 30; cobuftime != 0; cobuftime--)
+                for (countdown = 30; countdown != 0; countdown--)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
@@ -207,7 +207,7 @@ namespace RalvaLix
                 System.Console.WriteLine(e.Message + "\r\n\r\n" + Fail);
 
                 // delay for 3 seconds
-                for (cobuftime = 30; cobuftime != 0; cobuftime--)
+                for (countdown = 30; countdown != 0; countdown--)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
@@ -216,12 +216,12 @@ namespace RalvaLix
             }
             if (!gotCom)
             {
-                sb.Append(Fail);
-                sb3.Append(Fail);
-                Console.Write(sb);
+                consoleText.Append(Fail);
+                logText.Append(Fail);
+                Console.Write(consoleText);
 
                 // delay for 3 seconds
-                for (cobuftime = 30; cobuftime != 0; cobuftime--)
+                for (countdown = 30; countdown != 0; countdown--)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
@@ -229,8 +229,8 @@ namespace RalvaLix
                 return (-1);
             }
 
-            sb.Append(Resp);
-            sb3.Append(Resp);
+            consoleText.Append(Resp);
+            logText.Append(Resp);
             Resp = String.Empty;
 
 
@@ -273,7 +273,7 @@ namespace RalvaLix
             String strcmd = String.Empty;
             String strval = String.Empty;
 
-            int ii = 0;
+            int brightness = 0;
             // Arguments are handled in order and each one overwrites cmdstr. Only the last of O,
             // C, L or D on the command line is waited on and reported in the switch below, though
             // O, C and D each act on the device when read.
@@ -349,19 +349,16 @@ namespace RalvaLix
                             case "B":       // Set Brightness
                                 if (IsFlat)
                                 {
-                                    int chk = 0;
+                                    strval = arg.Substring(1, arg.Length - 1);
 
-                                    chk = arg.Length - 1;
-                                    strval = arg.Substring(1, chk);
+                                    brightness = Convert.ToInt16(strval);
+                                    if (brightness > 255)
+                                        brightness = 255;
+                                    if (brightness < 0)
+                                        brightness = 0;
 
-                                    ii = Convert.ToInt16(strval);
-                                    if (ii > 255)
-                                        ii = 255;
-                                    if (ii < 0)
-                                        ii = 0;
-
-                                    ff.Brightness = ii;
-                                    Resp = "Set brightness to (0-255): " + ii.ToString() + "\r\n";
+                                    ff.Brightness = brightness;
+                                    Resp = "Set brightness to (0-255): " + brightness.ToString() + "\r\n";
                                 }
                                 else
                                 {
@@ -388,7 +385,7 @@ namespace RalvaLix
                                 Resp = "Firmware Version: " + ff.FwVersion + "\r\n";
                                 break;
 
-                            // sb2 is never filled, so silent mode prints nothing here, and the log
+                            // silentText is never filled, so silent mode prints nothing here, and the log
                             // file is not written. The final Done, Timedout and Light messages are
                             // still printed.
                             case "S":       // Silent Mode to stream mem buffer responses
@@ -428,7 +425,7 @@ namespace RalvaLix
                         Console.WriteLine("WARNING\r\n" + e.Message + "\r\n");
 
                         // delay for 3 seconds
-                        for (cobuftime = 30; cobuftime != 0; cobuftime--)
+                        for (countdown = 30; countdown != 0; countdown--)
                         {
                             System.Threading.Thread.Sleep(100);
                         }
@@ -438,17 +435,17 @@ namespace RalvaLix
                     return (-1);
                 }
 
-                sb.Append(Resp);
-                sb3.Append(Resp);
+                consoleText.Append(Resp);
+                logText.Append(Resp);
                 Resp = String.Empty;
             }
 
             if (silence)
-                Console.Write(sb2);
+                Console.Write(silentText);
             else
-                Console.Write(sb);
+                Console.Write(consoleText);
 
-            cobuftime = 0;
+            countdown = 0;
 
             switch (cmdstr)
             {
@@ -457,16 +454,16 @@ namespace RalvaLix
                         Resp = "Closing Device.\r\n";
                         if (!silence)
                             Console.Write(Resp);
-                        sb3.Append(Resp);
+                        logText.Append(Resp);
                         Resp = String.Empty;
                         // Polls up to 30 times at SleepTime (500 ms), about 15 seconds. The
                         // counter is checked before each poll, so it only stays non-zero when the
                         // loop left because the cover reported closed.
-                        for (cobuftime = 30; cobuftime != 0 && !ff.IsCoverClosed; cobuftime--)
+                        for (countdown = 30; countdown != 0 && !ff.IsCoverClosed; countdown--)
                         {
                             System.Threading.Thread.Sleep(SleepTime);
                         }
-                        if (cobuftime != 0)
+                        if (countdown != 0)
                         {
                             Resp = "Device closed.\r\n";
                         }
@@ -475,7 +472,7 @@ namespace RalvaLix
                             Resp = "Timedout while closing.\r\n";
                         }
                         Console.Write(Resp);
-                        sb3.Append(Resp);
+                        logText.Append(Resp);
                         Resp = String.Empty;
                     }
                     break;
@@ -485,13 +482,13 @@ namespace RalvaLix
                         Resp = "Opening Device.\r\n";
                         if (!silence)
                             Console.Write(Resp);
-                        sb3.Append(Resp);
+                        logText.Append(Resp);
                         Resp = String.Empty;
-                        for (cobuftime = 30; cobuftime != 0 && !ff.IsCoverOpen; cobuftime--)
+                        for (countdown = 30; countdown != 0 && !ff.IsCoverOpen; countdown--)
                         {
                             System.Threading.Thread.Sleep(SleepTime);
                         }
-                        if (cobuftime != 0)
+                        if (countdown != 0)
                         {
                             Resp = "Device open.\r\n";
                         }
@@ -500,7 +497,7 @@ namespace RalvaLix
                             Resp = "Timedout while opening.\r\n";
                         }
                         Console.Write(Resp);
-                        sb3.Append(Resp);
+                        logText.Append(Resp);
                         Resp = String.Empty;
                     }
                     break;
@@ -510,7 +507,7 @@ namespace RalvaLix
                         Resp = "Turning on Light.\r\n";
                         if (!silence)
                             Console.Write(Resp);
-                        sb3.Append(Resp);
+                        logText.Append(Resp);
                         Resp = String.Empty;
                         // On a unit with both cover and lamp, the cover is closed first and waited
                         // on before the lamp is switched on. If that wait times out, the lamp is
@@ -526,19 +523,19 @@ namespace RalvaLix
                                 Resp = "Device not closed.\r\n";
                                 if (!silence)
                                     Console.Write(Resp);
-                                sb3.Append(Resp);
+                                logText.Append(Resp);
                                 Resp = String.Empty;
                                 ff.CloseCover();
                                 Resp = "Closing Device.\r\n";
                                 if (!silence)
                                     Console.Write(Resp);
-                                sb3.Append(Resp);
+                                logText.Append(Resp);
                                 Resp = String.Empty;
-                                for (cobuftime = 30; cobuftime != 0 && !ff.IsCoverClosed; cobuftime--)
+                                for (countdown = 30; countdown != 0 && !ff.IsCoverClosed; countdown--)
                                 {
                                     System.Threading.Thread.Sleep(SleepTime);
                                 }
-                                if (cobuftime != 0)
+                                if (countdown != 0)
                                 {
                                     Resp = "Device closed.\r\n";
                                 }
@@ -550,29 +547,29 @@ namespace RalvaLix
                         }
                         if (!silence)
                             Console.Write(Resp);
-                        sb3.Append(Resp);
+                        logText.Append(Resp);
                         // The brightness is read before TurnLightOn, and that value is the one
                         // reported, not one read after the lamp comes on.
-                        int remembr = ff.Brightness;
+                        int reportedBrightness = ff.Brightness;
 
                         ff.TurnLightOn();
 
                         // The lamp gets only 6 polls at 500 ms, about 3 seconds, compared with
                         // about 15 seconds for the cover.
-                        for (cobuftime = 6; cobuftime != 0 && !ff.IsLightOn; cobuftime--)
+                        for (countdown = 6; countdown != 0 && !ff.IsLightOn; countdown--)
                         {
                             System.Threading.Thread.Sleep(SleepTime);
                         }
-                        if (cobuftime != 0)
+                        if (countdown != 0)
                         {
-                            Resp = "Light is on at brightness: " + remembr.ToString() + "\r\n";
+                            Resp = "Light is on at brightness: " + reportedBrightness.ToString() + "\r\n";
                         }
                         else
                         {
                             Resp = "Timedout while waiting for light.\r\n";
                         }
                         Console.Write(Resp);
-                        sb3.Append(Resp);
+                        logText.Append(Resp);
                         Resp = String.Empty;
                     }
                     break;
@@ -582,15 +579,15 @@ namespace RalvaLix
                         Resp = "Turning off light.\r\n";
                         if (!silence)
                             Console.Write(Resp);
-                        sb3.Append(Resp);
+                        logText.Append(Resp);
                         Resp = String.Empty;
                         // TurnLightOff was already sent when D was read, so this loop only waits
                         // for IsLightOn to turn false.
-                        for (cobuftime = 6; cobuftime != 0 && ff.IsLightOn; cobuftime--)
+                        for (countdown = 6; countdown != 0 && ff.IsLightOn; countdown--)
                         {
                             System.Threading.Thread.Sleep(SleepTime);
                         }
-                        if (cobuftime != 0)
+                        if (countdown != 0)
                         {
                             Resp = "Light is off.\r\n";
                         }
@@ -599,7 +596,7 @@ namespace RalvaLix
                             Resp = "Timedout while waiting for light.\r\n";
                         }
                         Console.Write(Resp);
-                        sb3.Append(Resp);
+                        logText.Append(Resp);
                         Resp = String.Empty;
                     }
                     break;
@@ -621,7 +618,7 @@ namespace RalvaLix
                 {
                     FileStream fs = new FileStream("FFLog.txt", FileMode.Append);
                     wlog = new StreamWriter(fs);
-                    wlog.Write(sb3);
+                    wlog.Write(logText);
                     wlog.Close();
                 }
                 catch (Exception) { }
@@ -630,7 +627,7 @@ namespace RalvaLix
             if (!silence)
             {
                 // delay for 3 seconds to allow the display to be read
-                for (cobuftime = 30; cobuftime != 0; cobuftime--)
+                for (countdown = 30; countdown != 0; countdown--)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
