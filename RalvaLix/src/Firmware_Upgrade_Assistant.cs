@@ -44,7 +44,7 @@ namespace RalvaLix
         // ReSharper disable once InconsistentNaming
         private string hexFileName = string.Empty;
 
-        readonly NewVersionChecker NVC = new NewVersionChecker();
+        readonly NewVersionChecker versionChecker = new NewVersionChecker();
 
         public Firmware_Upgrade_Assistant(CoverCalibrator minotro)
         {
@@ -52,7 +52,7 @@ namespace RalvaLix
             Minotro = minotro;
             try
             {
-                COMPortName = ((AscomDriver)minotro).Action("COMPort", string.Empty);
+                COMPortName = minotro.Action("COMPort", string.Empty);
                 Text = Text + " for Minotro on port: " + COMPortName;
             }
             catch { }
@@ -62,11 +62,11 @@ namespace RalvaLix
         {
             try
             {
-                COMPortName = ((AscomDriver)Minotro).Action("COMPort", string.Empty);
+                COMPortName = Minotro.Action("COMPort", string.Empty);
 
                 try
                 {
-                    string firmVer = ((AscomDriver)Minotro).Action("FirmwareVersion", string.Empty);
+                    string firmVer = Minotro.Action("FirmwareVersion", string.Empty);
                     int x;
                     if (int.TryParse(firmVer, out x))
                     {
@@ -78,8 +78,7 @@ namespace RalvaLix
                         CurrentFirmwareVersion = new Version(firmVer);
                     }
 
-                    x = 0;
-                    if (int.TryParse(((AscomDriver)Minotro).Action("ProductNumber", string.Empty), out x))
+                    if (int.TryParse(Minotro.Action("ProductNumber", string.Empty), out x))
                     {
                         if (x == 20)
                         {
@@ -104,7 +103,7 @@ namespace RalvaLix
                     return;
                 }
 
-                ((AscomDriver)Minotro).Action("ForceDisconnect", string.Empty);
+                Minotro.Action("ForceDisconnect", string.Empty);
 
             }
             catch { }
@@ -118,7 +117,7 @@ namespace RalvaLix
                 {
                     System.Version latestVersion;
                     string hexFileURL;
-                    if (NVC.GetLatestVersionInfo("MinotroFirmware", out latestVersion, out hexFileURL)) 
+                    if (versionChecker.GetLatestVersionInfo("MinotroFirmware", out latestVersion, out hexFileURL)) 
                         NewFirmLBL.Text = latestVersion.ToString();
                 }
                 catch { }
@@ -164,7 +163,7 @@ namespace RalvaLix
             {
                 Cursor = Cursors.WaitCursor;
                 string hexFileURL_from_server = string.Empty;
-                if (!NVC.GetLatestVersionInfo("MinotroFirmware", out var remoteHexVers, out hexFileURL_from_server))
+                if (!versionChecker.GetLatestVersionInfo("MinotroFirmware", out var remoteHexVers, out hexFileURL_from_server))
                 {
                     EventLogger.LogMessage("Unable to obtain most recent firmware from web server", TraceLevel.Info);
                     MessageBox.Show(hexFileURL_from_server, "Unable to obtain most recent firmware from web server. Do you have an Internet connection?");
@@ -364,7 +363,7 @@ namespace RalvaLix
 
             if (badName)
             {
-                if (MessageBox.Show(string.Format("The hex file you selected is not recognized as an acceptable Minotro firmware file because it does not have the expected filename format (Minotro Vn.n.n.hex). Do you still want to continue with the upload?"), "Bad Filename", MessageBoxButtons.YesNo) != DialogResult.Yes)
+                if (MessageBox.Show("The hex file you selected is not recognized as an acceptable Minotro firmware file because it does not have the expected filename format (Minotro Vn.n.n.hex). Do you still want to continue with the upload?", "Bad Filename", MessageBoxButtons.YesNo) != DialogResult.Yes)
                     return;
 
                 EventLogger.LogMessage("Continuing with a bad file name", TraceLevel.Info);
@@ -531,7 +530,7 @@ namespace RalvaLix
                 try //Try to read errors.
                 {
                     var outputLines = File.ReadAllLines(Path.Combine(TempFolder, "cerr"));
-                    if ((outputLines != null) && (outputLines != null) && (outputLines.Count() > 0))
+                    if ((outputLines != null) && (outputLines.Count() > 0))
                     {
                         foreach (var line in outputLines)
                         {
