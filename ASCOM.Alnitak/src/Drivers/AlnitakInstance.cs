@@ -48,8 +48,7 @@ namespace ASCOM.Alnitak.Drivers
             // The attribute is read from the runtime type and not inherited, so each registered
             // subclass must carry its own; without one the instance number falls back to 1.
             var attribute = this.GetType().GetCustomAttribute<InstanceIDAttribute>(false);
-            int instanceID = attribute?.InstanceID ?? 1;
-            InstanceID = instanceID;
+            InstanceID = attribute?.InstanceID ?? 1;
             ProgID = GetProgIDForInstanceID(InstanceID);
             // Each object gets its own client id derived from the ProgID, so several applications
             // can share one device driver while their connect and disconnect calls are counted
@@ -148,8 +147,7 @@ namespace ASCOM.Alnitak.Drivers
 
                 case "ProductNumber":
                     Connected = true;
-                    var number = SharedResources.GetDriver(InstanceID).ProductNumber;
-                    return number.ToString();
+                    return SharedResources.GetDriver(InstanceID).ProductNumber.ToString();
 
 
                 case "COMPort":
