@@ -15,7 +15,7 @@ using static Minotro.Tests.StandIn;
 
 namespace Minotro.Tests
 {
-    /// <summary>Jobs 6-9: the driver as COM makes it through ClassFactory, its setup dialog and its server.</summary>
+    /// <summary>The driver as COM makes it through ClassFactory, its setup dialog and its server.</summary>
     public class DriverTests
     {
         /// <summary>Makes a served object the way COM asks the class factory for it.</summary>

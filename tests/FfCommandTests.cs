@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Minotro.Tests
 {
-    /// <summary>Jobs 1-5: ffCommand run as a process in a folder where stand-in units answer.</summary>
+    /// <summary>ffCommand run as a process in a folder where stand-in units answer.</summary>
     public class FfCommandTests
     {
         [Fact]

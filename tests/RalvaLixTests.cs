@@ -12,7 +12,7 @@ using static Minotro.Tests.StandIn;
 
 namespace Minotro.Tests
 {
-    /// <summary>Jobs 10 and 11: the panel and the firmware assistant as the example host joins them.</summary>
+    /// <summary>The panel and the firmware assistant as the example host joins them.</summary>
     public class RalvaLixTests
     {
         private const string ProgID = "ASCOM.JalrobexAlnitak.CoverCalibrator";
