@@ -394,7 +394,6 @@ namespace RalvaLix
             Properties.Settings.Default.Save();
 
             HexFilePathTB.Text = HexFileDialog.FileName;
-            HexFileDialog.Dispose();
 
             UploadNowBtn.Enabled = true;
             BrowseBtn.Enabled = false;
